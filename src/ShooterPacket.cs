@@ -12,7 +12,7 @@ public enum Types
 
 enum PatronsTypes
 {
-    Standard,
+    Simple,
     Super
 }
 
