@@ -201,8 +201,6 @@ namespace UnityEngine
 
         public override string name { get => owner.name; set => owner.name = value; }
 
-        public string tag { get => owner.tag; set => owner.tag = value; }
-
         public bool CompareTag(string tag) => owner.CompareTag(tag);
 
         public T GetComponent<T>() => owner.GetComponent<T>();
