@@ -97,11 +97,10 @@ namespace UnityEngine
             }
             if (value is IList list && (value is Array || value.GetType().IsGenericType))
             {
-                IList result = value is Array array ? (IList)array.Clone() : (IList)Activator.CreateInstance(value.GetType());
+                IList result = value is Array array ? (IList)array.Clone() : (IList)Activator.CreateInstance(value.GetType(), list);
                 for (int i = 0; i < list.Count; i++)
                 {
-                    if (value is Array) result[i] = Remap(list[i], copies);
-                    else result.Add(Remap(list[i], copies));
+                    result[i] = Remap(list[i], copies);
                 }
                 return result;
             }
