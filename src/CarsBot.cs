@@ -31,10 +31,10 @@ public class CarsBot : MonoBehaviour
         transform.Translate(whileFlyingSpeedX * Time.deltaTime, -controller.botSpeed * Time.deltaTime, 0);
 
         // Removed once past y = -16.5, after 2 seconds of flying, or when the game is paused; only
-        // cars that were not flying score.
+        // cars that pass y = -16.5 without flying score.
         if (transform.localPosition.y < -16.5 || whileFlyingTimer >= 2 || !controller.IsPlayerActive())
         {
-            if (!isFlying)
+            if (!isFlying && transform.localPosition.y < -16.5)
             {
                 controller.points += 1;
                 controller.aud.PlayOneShot(controller.point);

@@ -53,6 +53,7 @@ public class MarketController : MonoBehaviour
             {
                 buttons.buyButtons[i].gameObject.SetActive(!apps[i].appPurchased);
                 buttons.downloadButtons[i].gameObject.SetActive(apps[i].createdApp == null);
+                buttons.deleteButtons[i].gameObject.SetActive(apps[i].createdApp != null);
                 buttons.downloadButtons[i].createdApp = apps[i].createdApp;
                 buttons.deleteButtons[i].createdApp = apps[i].createdApp;
             }

@@ -46,6 +46,7 @@ public class ShooterBot : MonoBehaviour
     {
         if (collision.gameObject.CompareTag("ShooterBullet") || collision.gameObject.CompareTag("ShooterSuperBullet"))
         {
+            bool wasAlive = health > 0;
             // A normal bullet removes 1 health and a super bullet removes 3, so one super bullet
             // kills a bot at the default max health of 3.
             health -= collision.gameObject.CompareTag("ShooterBullet") ? 1 : 3;
@@ -54,7 +55,8 @@ public class ShooterBot : MonoBehaviour
             // Fill ratio, e.g. 2 / 3 leaves the bar about 0.67 full.
             healthBar.fillAmount = health / maxHealth;
 
-            if (health <= 0)
+            // Destroy takes effect after the step, so a second hit in it finds the bot already dead.
+            if (health <= 0 && wasAlive)
             {
                 if (Random.Range(0, 2) == 0 || (Random.Range(0, 1) == 0 && !controller.HasPlayerPatrons()))
                 {

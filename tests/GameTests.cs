@@ -63,10 +63,12 @@ public class GameTests : PlayTest
         Quaternion thrown = Spawner.GetChild(0).localRotation;
         Assert.Equal(40, System.Math.Abs(2 * Mathf.Atan2(thrown.z, thrown.w) * Mathf.Rad2Deg), 3);
 
+        MeetNextCar(3);
         Play("click CarsWindow/Minimize", "wait 3");
         Assert.Equal(0, Spawner.childCount);
         Play("click Task", "wait 0.1");
         Assert.Equal(35f / 40, Get<Image>("CarsWorld/HealthBar").fillAmount);
+        Assert.Equal("1", Text("CarsWorld/Points"));
 
         for (int hit = 2; hit <= 8; hit++)
         {
