@@ -147,7 +147,7 @@ public class Cars : MonoBehaviour
                     Transform newCar = Instantiate(cars[0], spawner.transform);
                     // Integer division truncates first, so the offset is a whole number from -5 to
                     // 5.
-                    newCar.position += new Vector3((float) (random.Next(-600, 600) / 100), 0, 0);
+                    newCar.position += new Vector3(random.Next(-600, 600) / 100, 0, 0);
                     // Next excludes the upper bound, so each channel ranges 0 to 254/255.
                     newCar.gameObject.GetComponent<SpriteRenderer>().color = new Color(random.Next(0, 255) / 255f, random.Next(0, 255) / 255f, random.Next(0, 255) / 255f);
                     timer = 0;

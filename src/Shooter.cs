@@ -163,11 +163,11 @@ public class Shooter : MonoBehaviour
 
                 if (random.Next(0, 2) == 1)
                 {
-                    enemyClone.transform.position += new Vector3((int)random.Next(-150, 150) / 10, random.Next(0, 2) * 24 - 12, 0);
+                    enemyClone.transform.position += new Vector3(random.Next(-150, 150) / 10, random.Next(0, 2) * 24 - 12, 0);
                 }
                 else
                 {
-                    enemyClone.transform.position += new Vector3(random.Next(0, 2) * 36 - 18, (int)random.Next(-100, 100) / 10, 0);
+                    enemyClone.transform.position += new Vector3(random.Next(0, 2) * 36 - 18, random.Next(-100, 100) / 10, 0);
                 }
 
                 timer = 0;
