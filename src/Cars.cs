@@ -216,13 +216,13 @@ public class Cars : MonoBehaviour
 
                 if (playerOnBorderTimer > 3f)
                 {
-                    player.transform.localPosition = new Vector3(0, 0, 0);
+                    player.transform.localPosition = Vector3.zero;
                 }
             }
             else
             {
                 PlayerRotationReturn();
-                playerRB.velocity = new Vector2(0, 0);
+                playerRB.velocity = Vector2.zero;
                 healthBar.gameObject.SetActive(false);
 
                 restartPanel.SetActive(true);
@@ -235,7 +235,7 @@ public class Cars : MonoBehaviour
         }
         else
         {
-            playerRB.velocity = new Vector2(0, 0);
+            playerRB.velocity = Vector2.zero;
         }
     }
 

@@ -254,7 +254,7 @@ public class Shooter : MonoBehaviour
 
     internal void DropPacket(GameObject bot)
     {
-        var createdPacket = Instantiate(packet, bot.transform.position, Quaternion.Euler(0, 0, 0), transform);
+        var createdPacket = Instantiate(packet, bot.transform.position, Quaternion.identity, transform);
         var packetScript = createdPacket.GetComponent<ShooterPacket>();
         // Next(1, 10) gives 1 to 9: 1 is super ammo (always 2), 9 is health (2 or 3), 2 to 8 is
         // normal ammo (3 to 11, or 100000 at a 1 in 199 chance).
