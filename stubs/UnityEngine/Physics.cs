@@ -21,7 +21,7 @@ namespace UnityEngine
     {
         public bool isTrigger;
 
-        internal virtual Vector2 Size => new Vector2(0, 0);
+        internal virtual Vector2 Size => Vector2.zero;
 
         internal Vector2 Min => (Vector2)transform.position - Extent;
         internal Vector2 Max => (Vector2)transform.position + Extent;
